@@ -1,5 +1,5 @@
-// Does the host's part (the engine's and the mod loader's): builds a scene with the five scripts on the
-// stand-in engine, runs its frames and prints what each script did.
+// Does the host's part: builds a scene with the five scripts on the stand-in engine, runs its frames and
+// prints what each script did.
 using Selvivo;
 using UnityEngine;
 using UnityStandardAssets.Water;

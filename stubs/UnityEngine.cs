@@ -90,8 +90,7 @@ namespace UnityEngine
 				foreach(GameObject o in scene)
 					o.SendMessage(step);
 			Input.anyKeyDown = false;
-			Input.buttonsDown.Clear();
-			Input.keysDown.Clear();
+			Input.down.Clear();
 		}
 	}
 
@@ -125,18 +124,17 @@ namespace UnityEngine
 		public static float Repeat(float t, float length) => t - MathF.Floor(t / length) * length;
 	}
 
-	// Answers from what the host says is pressed (cleared after each frame) or held.
+	// Answers from what the host says is held, or pressed in this frame (button names and KeyCodes).
 	public static class Input
 	{
 		public static bool anyKeyDown;
 		public static readonly Dictionary<string, float> axes = new();
+		public static readonly HashSet<object> down = new();
 		public static string[] joystickNames = [];
-		public static readonly HashSet<string> buttonsDown = new();
-		public static readonly HashSet<KeyCode> keysDown = new();
 		public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
 		public static string[] GetJoystickNames() => joystickNames;
-		public static bool GetButtonDown(string buttonName) => buttonsDown.Contains(buttonName);
-		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+		public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
+		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 	}
 
 	public enum KeyCode { None }
