@@ -3,10 +3,11 @@ using UnityEngine;
 using UnityStandardAssets.Water;
 using Xunit;
 
-// The stand-in engine's state is static, so the tests stay in this one class, which xunit runs in turn.
+// The stand-in engine's state is static: the tests stay in one class, run in turn.
 public class Tests
 {
 	readonly System.IO.StringWriter output = new();
+	readonly Transform cam = (Camera.main = new GameObject("Camera").AddComponent<Camera>()).transform;
 
 	public Tests() => System.Console.SetOut(output);
 
@@ -28,9 +29,9 @@ public class Tests
 		spawns.spawnPoints = new Transform[3];
 		for(int i = 0; i < 3; i++)
 		{
-			spawns.spawnPoints[i] = new GameObject("Spawn").transform;
-			spawns.spawnPoints[i].position = new(i + 1, 0, 0);
-			spawns.spawnPoints[i].rotation = new(0, 0, 1, 0);
+			Transform spawn = spawns.spawnPoints[i] = new GameObject("Spawn").transform;
+			spawn.position = new(i + 1, 0, 0);
+			spawn.rotation = new(0, 0, 1, 0);
 		}
 		return spawns;
 	}
@@ -81,7 +82,6 @@ public class Tests
 	[Fact]
 	public void InitCamPosHoldsTheStartViewUntilInput()
 	{
-		Transform cam = (Camera.main = new GameObject("Camera").AddComponent<Camera>()).transform;
 		InitCamPos init = Holder(out GameObject holder, 1);
 		Engine.Frame(0, holder);
 		Engine.Frame(1.5f, holder);
@@ -113,5 +113,71 @@ public class Tests
 		Time.time = 1;
 		trigger.SendMessage("OnTriggerEnter", ColliderUnder("Ball"));
 		Assert.All(particles.particleSystems, s => Assert.True(s.isPlaying));
+	}
+
+	[Fact]
+	public void InitCamPosWaitsHoldsTheFirstSecondAndGivesUp()
+	{
+		InitCamPos init = Holder(out GameObject holder, 2);
+		init.timeTurnoff = 3;
+		Engine.Frame(0, holder);
+		Input.anyKeyDown = true;
+		Engine.Frame(0.5f, holder);
+		Assert.True(init.enabled);
+		Assert.Equal(Vector3.zero, cam.position);
+		Engine.Frame(3.5f, holder);
+		Assert.False(init.enabled);
+		InitCamPos noView = Holder(out holder, 0);
+		noView.initialCamPos = null;
+		Engine.Frame(4, holder);
+		Camera.main = null;
+		InitCamPos noCamera = Holder(out holder, 0);
+		Engine.Frame(4, holder);
+		Assert.False(noView.enabled || noCamera.enabled);
+		Assert.Contains("No initial camera position set.", output.ToString());
+		Assert.Contains("Failed to find main camera!", output.ToString());
+	}
+
+	[Fact]
+	public void RandomSpawnsWaitsForOthersAndMovesOnStayWhenSet()
+	{
+		RandomSpawns spawns = Target(out GameObject target);
+		Collider crate = ColliderUnder("Crate");
+		Engine.Frame(0, target);
+		target.transform.position = Vector3.zero;
+		Time.time = 0.5f;
+		target.SendMessage("OnTriggerEnter", crate);
+		Time.time = 2;
+		spawns.detectTriggerStayCollision = false;
+		target.SendMessage("OnTriggerStay", crate);
+		Assert.Equal(Vector3.zero, target.transform.position);
+		spawns.detectTriggerStayCollision = true;
+		target.SendMessage("OnTriggerStay", crate);
+		AssertAtASpawn(spawns);
+		RandomSpawns empty = new GameObject("Empty").AddComponent<RandomSpawns>();
+		empty.spawnPoints = [];
+		Engine.Frame(3, empty.gameObject);
+		Assert.False(empty.enabled);
+		Assert.Contains("Warning: [RandomSpawn] No spawnpoints assigned!", output.ToString());
+	}
+
+	[Fact]
+	public void TriggerParticlesWaitOutTheDelayAndTheLastColliderUntilItExits()
+	{
+		GameObject trigger = new GameObject("Trigger");
+		ParticleSystem sparks = trigger.AddComponent<ParticleSystem>();
+		trigger.AddComponent<TriggerParticles>().particleSystems = [sparks];
+		Collider ball = ColliderUnder("Ball");
+		Time.time = 1;
+		trigger.SendMessage("OnTriggerEnter", ball);
+		sparks.isPlaying = false;
+		Time.time = 2;
+		trigger.SendMessage("OnTriggerEnter", ColliderUnder("Crate"));
+		Time.time = 4;
+		trigger.SendMessage("OnTriggerEnter", ball);
+		Assert.False(sparks.isPlaying);
+		trigger.SendMessage("OnTriggerExit", ball);
+		trigger.SendMessage("OnTriggerEnter", ball);
+		Assert.True(sparks.isPlaying);
 	}
 }

@@ -34,7 +34,7 @@ namespace Selvivo
 				running = false;
 			}
 
-			cam = Camera.main.transform;
+			cam = Camera.main ? Camera.main.transform : null;
 			if(!cam)
 			{
 				Debug.Log("[InitCamPos] Failed to find main camera!");

@@ -42,6 +42,8 @@ namespace Selvivo
 
 		void OnTriggerStay(Collider col)
 		{
+			if(detectTriggerStayCollision)
+				SelectRandomSpawn(col);
 		}
 
 
