@@ -29,7 +29,7 @@ public class ShowSpawn : ModBehaviour
 			// sizeMult is a radius here but the full edge length for the box.
 			case DrawType.Sphere:	Gizmos.DrawSphere(posOffset, sizeMult);					break;
 			// Covers Mesh and any other value.
-			default:				Gizmos.DrawMesh(mesh, posOffset);						break;
+			default:				if(mesh) Gizmos.DrawMesh(mesh, posOffset);				break;
 		}
 	}	
 }// cla

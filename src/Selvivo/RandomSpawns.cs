@@ -65,6 +65,9 @@ namespace Selvivo
 			}
 
 
+			if(spawnPoints.Length < 1)
+				return;
+
 			// The integer Range excludes its maximum, so the index stays in bounds.
 			Transform nextSpawn = spawnPoints[Random.Range(0, spawnPoints.Length)];
 
